@@ -109,7 +109,7 @@ public class CarsView : ViewMono
     RectTransform txtCarNameRct;
     Vector3 txtCarNamePos;
 
-    private bool moveOK = false;
+    private bool moveOK = true;
     private DateTime now;
     private int h;
     private int m;
