@@ -134,7 +134,7 @@ public class Program
         string open = "panels:";
         foreach (RectTransform rct in view.GetComponentsInChildren<RectTransform>(false))
         {
-            if (Array.IndexOf(panels, rct.gameObject.name) >= 0)
+            if (Array.IndexOf(panels, rct.gameObject.name) >= 0 || rct.gameObject.name.StartsWith("imgGetSign"))
                 open += " " + rct.gameObject.name;
         }
         Console.WriteLine(open);

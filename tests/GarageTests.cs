@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System;
 using Stores;
 using Xunit;
 
@@ -146,5 +147,55 @@ public class GarageTests
         Click(view, "btnPreCar");
         Assert.Equal(blue, Paint(view));
         Assert.Equal(blue, Paint(Program.Load()));
+    }
+
+    [Fact]
+    public void SignsInOnceADayForThatDaysCoins()
+    {
+        CarsView view = Program.Load();
+        Click(view, "btnShowSign");
+        Click(view, "btnSign0");
+        Assert.Equal("2100", Text(view, "txtPlayerCoins"));
+        Assert.False(Active(view, "imgSign"));
+
+        Click(view, "btnShowSign");
+        Assert.True(Active(view, "imgGetSign0"));
+        Assert.False(Active(view, "btnSign1"));
+        view.ButtonDict["btnSign1"].onClick.Invoke();
+        Assert.Equal(2100, PlayerStore.Coins);
+
+        PlayerStore.LastSign = DateTime.Now.AddDays(-1);
+        view = Program.Load();
+        Click(view, "btnShowSign");
+        Click(view, "btnSign1");
+        Assert.Equal("2300", Text(view, "txtPlayerCoins"));
+        Assert.Equal(2, PlayerStore.SignDays);
+    }
+
+    [Fact]
+    public void LuckyDrawSpendsATicketForAPrize()
+    {
+        CarsView view = Program.Load();
+        Click(view, "btnBonus");
+        Click(view, "btnBonusStart");
+        Assert.Equal("4", Text(view, "txtPlayerTickets"));
+        Assert.Contains(PlayerStore.Coins - 2000, view.bonus.prizes);
+
+        PlayerStore.Tickets = 0;
+        int coins = PlayerStore.Coins;
+        Click(view, "btnBonusStart");
+        Assert.Equal(coins, PlayerStore.Coins);
+        Assert.Equal(0, PlayerStore.Tickets);
+        Click(view, "btnBonusBack");
+        Assert.False(Active(view, "imgBonus"));
+    }
+
+    [Fact]
+    public void FreeCoinsForAWatchedAd()
+    {
+        CarsView view = Program.Load();
+        Click(view, "btnGetFreeCoins");
+        Assert.Equal("2100", Text(view, "txtPlayerCoins"));
+        Assert.Equal(new[] { "Advertisement.Show rewardedVideo" }, Engine.handOffs);
     }
 }
