@@ -198,4 +198,33 @@ public class GarageTests
         Assert.Equal("2100", Text(view, "txtPlayerCoins"));
         Assert.Equal(new[] { "Advertisement.Show rewardedVideo" }, Engine.handOffs);
     }
+
+    [Fact]
+    public void LeavesTheGarageThroughEachHandOff()
+    {
+        string store = "market://details?id=" + Application.identifier;
+        string[] clicks =
+        {
+            "btnTG", "SceneManager.LoadScene Game2", "btnGetCoins", "SceneManager.LoadScene Shop",
+            "btnGetTicket", "SceneManager.LoadScene Shop", "btnGetTickets", "SceneManager.LoadScene Shop",
+            "btnSet", "SceneManager.LoadScene Setting", "btnRate", "Application.OpenURL " + store,
+            "btnShare", "Application.OpenURL mailto:?body=" + store, "btnRank", "Social.ShowLeaderboardUI",
+            "btnLevel", "Social.ShowAchievementsUI", "btnBack", "Application.Quit"
+        };
+        for (int i = 0; i < clicks.Length; i += 2)
+        {
+            Click(Program.Load(), clicks[i]);
+            Assert.Equal(new[] { clicks[i + 1] }, Engine.handOffs);
+        }
+
+        CarsView view = Program.Load();
+        Click(view, "btnNextCar");
+        Assert.False(Program.Click(view, "btnNext"));
+        Click(view, "btnBuyCar");
+        Click(view, "btnNext");
+        Assert.Equal(new[] { "SceneManager.LoadScene Game" }, Engine.handOffs);
+        Assert.False(view.gameObject.activeSelf);
+        Assert.Null(view.CurrCarObj);
+        Assert.Equal("Falcon", Program.Load().CurrCarObj.name);
+    }
 }
