@@ -687,7 +687,7 @@ public class CarsView : ViewMono
             }
             else
             {
-                h = 24;
+                h = now.TimeOfDay < last.TimeOfDay ? 0 : 24;
             }
 
             if (now.Minute > last.Minute)
@@ -738,7 +738,7 @@ public class CarsView : ViewMono
                 {
                     m = 59;
                     h--;
-                    if (h < 0 && dayNum < 4)
+                    if (h < 0 && dayNum < 7)
                     {
                         ButtonDict["btnSign" + dayNum].gameObject.SetActive(true);
                         for (int i = 0; i <= dayNum; i++)

@@ -170,6 +170,15 @@ public class GarageTests
         Click(view, "btnSign1");
         Assert.Equal("2300", Text(view, "txtPlayerCoins"));
         Assert.Equal(2, PlayerStore.SignDays);
+
+        PlayerStore.SignDays = 4;
+        PlayerStore.LastSign = DateTime.Now.AddDays(-1).AddSeconds(3);
+        view = Program.Load();
+        Click(view, "btnShowSign");
+        Assert.False(Active(view, "btnSign4"));
+        Program.RunSecond();
+        Program.RunSecond();
+        Assert.True(Active(view, "btnSign4"));
     }
 
     [Fact]
