@@ -738,7 +738,7 @@ public class CarsView : ViewMono
                 {
                     m = 59;
                     h--;
-                    if (h < 0 && dayNum < 7)
+                    if (h < 0)
                     {
                         ButtonDict["btnSign" + dayNum].gameObject.SetActive(true);
                         for (int i = 0; i <= dayNum; i++)
