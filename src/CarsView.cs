@@ -399,7 +399,7 @@ public class CarsView : ViewMono
     public void ShowCar(int id)
     {
         DestroyCar();
-        GameObject obj = Instantiate(GameContext.gameContext.prefabs[id].gameObject) as GameObject;
+        GameObject obj = Instantiate(GameContext.gameContext.prefabs[id].gameObject);
         obj.GetComponent<RCC_AICarController>().enabled = false;
         CurrCarObj = obj;
         Rigidbody rgdb = CurrCarObj.GetComponent< Rigidbody>();
@@ -412,7 +412,7 @@ public class CarsView : ViewMono
     public GameObject ShowCar(int id,bool NextCar)  //选车界面
     {
         moveOK = false;
-        GameObject obj = Instantiate(GameContext.gameContext.prefabs[id].gameObject) as GameObject;
+        GameObject obj = Instantiate(GameContext.gameContext.prefabs[id].gameObject);
         obj.GetComponent<RCC_AICarController>().enabled = false;
         Rigidbody rgdb = obj.GetComponent<Rigidbody>();
         rgdb.isKinematic = true;
@@ -486,10 +486,10 @@ public class CarsView : ViewMono
         UIAnimation.Instance.TransfromPosition(txtCarNameRct, txtCarNameRct.localPosition, txtCarNamePos, 0.3f);//左下
 
         UpdateTextCarInfo(car);
-        ImgDict[imgSpeed].fillAmount = (float)car.CurrentMaxSpeed / 300f;
-        ImgDict[imgBrake].fillAmount = (float)car.CurrentBrake / 5000f;
-        ImgDict[imgFuel].fillAmount = (float)car.CurrentFuel / 30f;
-        ImgDict[imgAcc].fillAmount = (float)car.CurrentAcc / 8000f;
+        ImgDict[imgSpeed].fillAmount = car.CurrentMaxSpeed / 300f;
+        ImgDict[imgBrake].fillAmount = car.CurrentBrake / 5000f;
+        ImgDict[imgFuel].fillAmount = car.CurrentFuel / 30f;
+        ImgDict[imgAcc].fillAmount = car.CurrentAcc / 8000f;
         ImgDict[imgLevel].sprite = carLevel[(int)car.carLevel];
         ImgDict[imgUp].gameObject.SetActive(false);                 //左下
         ImgDict[imgColor].gameObject.SetActive(false);                 //左下
