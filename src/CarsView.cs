@@ -402,8 +402,7 @@ public class CarsView : ViewMono
         GameObject obj = Instantiate(GameContext.gameContext.prefabs[id].gameObject);
         obj.GetComponent<RCC_AICarController>().enabled = false;
         CurrCarObj = obj;
-        Rigidbody rgdb = CurrCarObj.GetComponent< Rigidbody>();
-        rgdb.isKinematic = true;
+        CurrCarObj.GetComponent< Rigidbody>().isKinematic = true;
         CurrCarObj.transform.SetParent(CarPos, false);
         CurrCarObj.transform.localScale = Vector3.one;
         CurrCarObj.transform.localPosition = Vector3.zero;
@@ -414,8 +413,7 @@ public class CarsView : ViewMono
         moveOK = false;
         GameObject obj = Instantiate(GameContext.gameContext.prefabs[id].gameObject);
         obj.GetComponent<RCC_AICarController>().enabled = false;
-        Rigidbody rgdb = obj.GetComponent<Rigidbody>();
-        rgdb.isKinematic = true;
+        obj.GetComponent<Rigidbody>().isKinematic = true;
         if (NextCar)
         {
             obj.transform.position = Pos2.position;
