@@ -636,7 +636,7 @@ public class CarsView : ViewMono
         StartCoroutine("UpdateSignTime");
     }
 
-    public void ShowSign(int num, bool b, DateTime last)
+    public void ShowSign(int num, bool canSign, DateTime last)
     {
         CarPos.gameObject.SetActive(false);
         ImgDict["imgSign"].gameObject.SetActive(true);
