@@ -182,7 +182,7 @@ public class CarsView : ViewMono
                     CarPos.gameObject.SetActive(true);
                     ButtonDict["btnNext"].gameObject.SetActive(true);
                 }
-                else if (ImgDict["imgColor"].gameObject.activeSelf)
+                else if (ImgDict[imgColor].gameObject.activeSelf)
                 {
                     OnSendMessage(ViewEvent.ColorRest, null);
                     OnBtnShowColor();
